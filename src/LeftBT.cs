@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [System.Serializable]
-public class LeftBT : MonoBehaviour
+public class LeftBT : BtControl
 {
 	public	int left = 0;
 	public	float sensitivity = 3;
