@@ -4,7 +4,7 @@ using UnityEngine;
 [System.Serializable]
 public class LeftBT : BtControl
 {
-	public	int left = 0;
+	public	float left = 0;
 	public	float sensitivity = 3;
 
 	public virtual void  Update()
@@ -21,9 +21,7 @@ public class LeftBT : BtControl
 		    	Color hc = guiTexture.color;
 		    	hc.a = 0.75f;
 		    	guiTexture.color = hc;
-		    	// The cast truncates, so left rises only when deltaTime times sensitivity reaches
-		    	// 1; at 60 fps with sensitivity 3, 0.05 becomes 0.
-		    	left = (int)(left + Time.deltaTime*sensitivity);
+		    	left = left + Time.deltaTime*sensitivity;
 		    }
 		}
 	}
