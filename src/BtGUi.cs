@@ -87,14 +87,13 @@ public class BtGUi : MonoBehaviour
 
 	public virtual IEnumerator rescale()
 	{
-		// With shouldSetTime the lock is lifted at once, so a second press can go through while
-		// the first is still waiting.
-		if(shouldSetTime)
-			hasClicked = false;
-		
 		// WaitForSeconds runs on scaled time, so with timeScale at zero this never resumes; Click
 		// sets timeScale to 1 first when shouldSetTime is on.
 		yield return new WaitForSeconds(0.25f);
+		
+		// With shouldSetTime the lock is lifted once the wait is over, not 0.5 s later.
+		if(shouldSetTime)
+			hasClicked = false;
 		
 		StartCoroutine(canClickAgain());
 		
@@ -114,7 +113,7 @@ public class BtGUi : MonoBehaviour
 
 	public virtual void Click()
 	{
-		// hasClicked drops repeat presses until canClickAgain clears it.
+		// hasClicked drops repeat presses until rescale or canClickAgain clears it.
 		if(!hasClicked)
 		{
 			snd.Play();

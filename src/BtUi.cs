@@ -81,11 +81,11 @@ public class BtUi : MonoBehaviour
 
 	public virtual IEnumerator rescale()
 	{
-		if(shouldSetTime)
-			hasClicked = false;
-		
 		// Runs on scaled time; Click restores timeScale first when shouldSetTime is set.
 		yield return new WaitForSeconds(0.25f);
+		
+		if(shouldSetTime)
+			hasClicked = false;
 		
 		StartCoroutine(canClickAgain());
 			
@@ -98,7 +98,8 @@ public class BtUi : MonoBehaviour
 
 	public virtual void Click()
 	{
-		// Blocks repeats until canClickAgain clears the flag 0.5 s after the delay.
+		// Blocks repeats until canClickAgain clears the flag 0.5 s after the delay, or until the
+		// delay ends when shouldSetTime is set.
 		if(!hasClicked)
 		{
 			snd.Play();

@@ -76,6 +76,10 @@ public class SceneTests
 		Assert.Contains("Play 80", Scene.Run("click 100 100"));
 		Scene.Run("wait 0.5");
 		Assert.Contains("Play 72", Scene.Run("click 100 100"));
+		Scene.Run("wait 1");
+		Get<BtGUi>("Play").shouldSetTime = true;
+		Scene.Run("click 100 100");
+		Assert.Contains("Play 72", Scene.Run("click 100 100"));
 	}
 
 	[Fact]
@@ -96,6 +100,7 @@ public class SceneTests
 		Assert.Contains("level none Play 72", Scene.Run("wait 1"));
 		Get<BtUi>("Start").shouldSetTime = true;
 		Scene.Run("click 300 100");
+		Assert.Contains("Start 72", Scene.Run("click 300 100"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("level Test Play 80 Start 80", Scene.Run("wait 0.3"));
 	}
