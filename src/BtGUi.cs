@@ -15,7 +15,7 @@ public class BtGUi : MonoBehaviour
 	private	AudioSource snd;
 	private	bool hasClicked = false;
 	private	float scaledDown = 0;
-	private	float baseSale = 0;
+	private	float baseScale = 0;
 	
 	private	Camera cam;
 	public	bool NoAnimated;
@@ -32,7 +32,7 @@ public class BtGUi : MonoBehaviour
 		
 		snd = GameObject.Find("SonClick").GetComponent("AudioSource") as AudioSource;
 		
-		baseSale = transform.localScale.x;
+		baseScale = transform.localScale.x;
 		// A tenth of the starting x scale, used on both x and y; a scale of 2 shrinks to 1.8 while
 		// pressed.
 		scaledDown = transform.localScale.x/10;
@@ -81,8 +81,8 @@ public class BtGUi : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.25f);
 		
-		transform.localScale = new Vector3(baseSale, transform.localScale.y, transform.localScale.z);
-		transform.localScale = new Vector3(transform.localScale.x, baseSale, transform.localScale.z);
+		transform.localScale = new Vector3(baseScale, transform.localScale.y, transform.localScale.z);
+		transform.localScale = new Vector3(transform.localScale.x, baseScale, transform.localScale.z);
 	}
 
 	public virtual IEnumerator rescale()
@@ -99,8 +99,8 @@ public class BtGUi : MonoBehaviour
 		
 		if(!NoAnimated)
 		{
-			transform.localScale = new Vector3(baseSale, transform.localScale.y, transform.localScale.z);
-			transform.localScale = new Vector3(transform.localScale.x, baseSale, transform.localScale.z);
+			transform.localScale = new Vector3(baseScale, transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(transform.localScale.x, baseScale, transform.localScale.z);
 		}
 		
 		// An empty Param sends the message with no argument, so the receiving method must take no

@@ -14,7 +14,7 @@ public class BtUi : MonoBehaviour
 	private	AudioSource snd;
 	private	bool hasClicked = false;
 	private	float scaledDown = 0;
-	private	float baseSale = 0;
+	private	float baseScale = 0;
 	
 	private	Camera cam;
 
@@ -28,7 +28,7 @@ public class BtUi : MonoBehaviour
 		
 		snd = GameObject.Find("SonClick").GetComponent("AudioSource") as AudioSource;
 		
-		baseSale = transform.localScale.x;
+		baseScale = transform.localScale.x;
 		// A tenth of the starting x scale, taken off both x and y while pressed.
 		scaledDown = transform.localScale.x/10;
 	}
@@ -75,8 +75,8 @@ public class BtUi : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.25f);
 		
-		transform.localScale = new Vector3(baseSale, transform.localScale.y, transform.localScale.z);
-		transform.localScale = new Vector3(transform.localScale.x, baseSale, transform.localScale.z);
+		transform.localScale = new Vector3(baseScale, transform.localScale.y, transform.localScale.z);
+		transform.localScale = new Vector3(transform.localScale.x, baseScale, transform.localScale.z);
 	}
 
 	public virtual IEnumerator rescale()
@@ -89,8 +89,8 @@ public class BtUi : MonoBehaviour
 		
 		StartCoroutine(canClickAgain());
 			
-		transform.localScale = new Vector3(baseSale, transform.localScale.y, transform.localScale.z);
-		transform.localScale = new Vector3(transform.localScale.x, baseSale, transform.localScale.z);
+		transform.localScale = new Vector3(baseScale, transform.localScale.y, transform.localScale.z);
+		transform.localScale = new Vector3(transform.localScale.x, baseScale, transform.localScale.z);
 		
 		// Sent only after the shrink has shown for 0.25 s.
 		Manager.SendMessage(action);
